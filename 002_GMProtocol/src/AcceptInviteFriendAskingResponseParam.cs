@@ -1,0 +1,10 @@
+namespace GMProtocol
+{
+	/// <summary>
+	/// Max is the only member and equals 0, so there are no keyed parameters.
+	/// </summary>
+	public enum AcceptInviteFriendAskingResponseParam : byte
+	{
+		Max
+	}
+}
