@@ -1,7 +1,5 @@
 using UnityEngine;
-using ZaldeTra.Loading;
 using ZaldeTra.Localization;
-using ZaldeTra.SocketFrame;
 using EvtaRio.Library;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GMProtocol.API;
 using DG.Tweening;
 
 /// <summary>

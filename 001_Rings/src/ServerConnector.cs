@@ -3,7 +3,6 @@ using UnityEngine;
 using ExitGames.Client.Photon;
 using GMProtocol;
 using GMProtocol.DataType;
-using Stores;
 
 
 /// <summary>
@@ -13,8 +12,9 @@ using Stores;
 public class ServerConnector : Singleton<ServerConnector>
 {
     //正式大StarWarServer(IP不要改,port不要改)
-    static private readonly string SERVER_IP = "203.0.113.10";
-    static private readonly int SERVER_PORT = 5055;
+    // The settings RINGS_SERVER_IP and RINGS_SERVER_PORT point the client at another server.
+    static private readonly string SERVER_IP = Environment.GetEnvironmentVariable("RINGS_SERVER_IP") ?? "203.0.113.10";
+    static private readonly int SERVER_PORT = int.Parse(Environment.GetEnvironmentVariable("RINGS_SERVER_PORT") ?? "5055");
     static private readonly string SERVER_NAME = "Server";
 
     public event Action OnReConnect

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using ExitGames.Client.Photon;
 using GMProtocol;
 using GMProtocol.DataType;
-using Stores;
 using Newtonsoft.Json;
 
 /// <summary>

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using GMProtocol.DataType;
 using Rings.Audio;
-using SunCubeStudio.Localization;
+using ZaldeTra.Localization;
 using UnityEngine;
 using UnityEngine.UI;
 

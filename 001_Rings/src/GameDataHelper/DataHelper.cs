@@ -62,7 +62,7 @@ namespace GameDataHelper
 		 
 		public string GetWWWStreamingAssetPath(string pFileName)
 		{
-			return JALVEDOR.Library.StreamingPathUtil.GetStreamingAssetFilePath(DefaultPath, GetFileNameWithExtension(pFileName));
+			return EvtaRio.Library.StreamingPathUtil.GetStreamingAssetFilePath(DefaultPath, GetFileNameWithExtension(pFileName));
 		}
 
 		#endregion

@@ -53,7 +53,7 @@ namespace EvtaRio.Library
             eventContainer.Clear();
         }
 
-        public static void Notify(int pKey, EventData pData)
+        public static void Notify(int pKey, EventData pData = null)
         {
             // A key may stay in the table with a null delegate after its last handler is removed.
             if (eventContainer.ContainsKey(pKey) && eventContainer[pKey] != null)

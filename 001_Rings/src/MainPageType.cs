@@ -1,0 +1,11 @@
+/// <summary>
+/// The lobby pages that MainPageManager opens.
+/// </summary>
+public enum MainPageType
+{
+    DailyReward,
+    Store,
+    Treasure,
+    Friend,
+    Setting
+}
