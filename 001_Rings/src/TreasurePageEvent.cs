@@ -37,6 +37,8 @@ public class TreasurePageEvent : MonoBehaviour
         Instance = this;
         CloneItemTreasure.SetActive (false);
         CloneExchargeList.SetActive (false);
+        // A click on the info panel hides it again.
+        EventTriggerListener.Get (TreasureInfo).onClick += go => SwitchPage (false, null, null);
     }
     private void OnEnable ()
     {

@@ -1,0 +1,213 @@
+using System.Collections.Generic;
+using GMProtocol.DataType;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Rings.Tests
+{
+	/// <summary>Each group of operations against the game server stand-in, through ServerConnector's components.</summary>
+	public class ServerLinkTests
+	{
+		private static ServerConnector Connector { get { return Singleton<ServerConnector>.Instance; } }
+
+		private static void UntilShown(string pText) { TestEngine.Until(() => TestEngine.Screen().Contains(pText)); }
+
+		private static string Code(string pWhat)
+		{
+			TestEngine.Until(() => TestEngine.ServerLog.Exists(l => l.Contains(pWhat)));
+			string line = TestEngine.ServerLog.FindLast(l => l.Contains(pWhat));
+			TestEngine.ServerLog.Clear();
+			return line.Substring(line.Length - 6);
+		}
+
+		[Fact]
+		public void AccountLoginsAndChanges()
+		{
+			TestEngine.Connect();
+			ServerAPI.PasswordLogin("sailor@example.com", "wrong1");
+			UntilShown("PasswordLoginPasswordFailed");
+			ServerAPI.GuestLogin(99);
+			UntilShown("GuestLoginAccountFailed");
+			ServerAPI.GuestLogin(2);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Guest");
+
+			ClientAccountType account = TestEngine.Connect("sailor@example.com", "sail123");
+			Assert.Equal(500ul, account.Coin);
+			SceneManager.LoadScene("Map");
+			TestEngine.Until(() => SettingPageEvent.Instance != null);
+			ServerAPI.OnlineChangeName(1, "Captain");
+			TestEngine.Until(() => TestEngine.Server.Account(1).Name == "Captain");
+			ServerAPI.OnlineChangeFaceType(1, (ushort)PlayerFaceType.Mr_Poop);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.FaceType == (ushort)PlayerFaceType.Mr_Poop);
+
+			ServerAPI.OnlineChangeEmail(LanguageType.English, 1);
+			string code = Code("email change");
+			ServerAPI.OnlineChangeEmailVerify(LanguageType.English, 1, "000000", "captain@example.com");
+			UntilShown("OnlineChangeEmailVerifyError");
+			ServerAPI.OnlineChangeEmailVerify(LanguageType.English, 1, code, "captain@example.com");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Email == "captain@example.com");
+			Assert.Equal("captain@example.com", PlayerPrefsManager.LastLoginEmail);
+
+			ServerAPI.OnlineChangePassword(LanguageType.English, 1);
+			ServerAPI.OnlineChangePasswordVerify(LanguageType.English, 1, Code("password change"), "newpass1");
+			TestEngine.Until(() => TestEngine.Server.Account(1).Password == "newpass1");
+
+			ServerAPI.SendGameSupportMail("captain@example.com", "Help", "The sea is rough.");
+			UntilShown("Your report has been sent.");
+			Assert.Contains(TestEngine.ServerLog, l => l.Contains("The sea is rough."));
+		}
+
+		[Fact]
+		public void GuestBindsAnEmailAndPassword()
+		{
+			TestEngine.Connect();
+			ServerAPI.GuestLogin(2);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Guest");
+			SceneManager.LoadScene("Map");
+			TestEngine.Until(() => SettingPageEvent.Instance != null);
+			ServerAPI.OnlineGuestBindPassword(2, "sailor@example.com", "guest12");
+			UntilShown("OnlineChangeEmailExisting");
+			ServerAPI.OnlineGuestBindPassword(2, "guest@example.com", "guest12");
+			TestEngine.Until(() => TestEngine.Server.Account(2).Email == "guest@example.com");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Email == "guest@example.com");
+		}
+
+		[Fact]
+		public void TodaysAwardsAreGivenOnce()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			Connector.ComServerPlayer.GetTodayAwards(1);
+			TestEngine.Until(() => ClientData.Instance.TodayAwards.ContainsKey("Day1"));
+			Assert.Equal(550ul, ClientData.Instance.ClientAccount.Coin);
+			Assert.Equal(1u, ClientData.Instance.ClientAccount.SkillCardBox["SlowMotion"]);
+			Connector.ComServerPlayer.GetTodayAwards(1);
+			UntilShown("GetTodayAwardsAlreadyGot");
+		}
+
+		[Fact]
+		public void SkillCardsAreListedAndUsed()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			ClientData.Instance.ClientAccount.SkillCardBox = new Dictionary<string, uint>();
+			ServerAPI.GetSkillCardBoxPackage(1);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.SkillCardBox.Count == 2);
+			ServerAPI.UseSkillCard(1, "StopMotion");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.SkillCardBox["StopMotion"] == 1);
+			ServerAPI.UseSkillCard(1, "SlowMotion");
+			UntilShown("UseSkillCardNotFound");
+		}
+
+		[Fact]
+		public void CollectItemsAreExchangedForCoins()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			ClientData.Instance.ClientAccount.CollectItemBox = new Dictionary<string, uint>();
+			ServerAPI.GetCollectItemBoxPackage(1);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.CollectItemBox.Count == 3);
+			ServerAPI.ExchangeCollectItem(1, "2");
+			UntilShown("ExchangeCollectItemNotEnough");
+			ServerAPI.ExchangeCollectItem(1, "1");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Coin == 600);
+			Assert.False(ClientData.Instance.ClientAccount.CollectItemBox.ContainsKey("1001"));
+			Assert.Equal(1u, ClientData.Instance.ClientAccount.CollectItemBox["1002"]);
+		}
+
+		[Fact]
+		public void FriendsAreListedInvitedAndGifted()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			Connector.ComServerPlayer.GetRecommendListPackage(1);
+			TestEngine.Until(() => ClientData.Instance.RecommendList.ContainsKey(2));
+			Assert.False(ClientData.Instance.RecommendList.ContainsKey(3));
+			Connector.ComServerPlayer.SendInviteFriendAsking(1, 2);
+			TestEngine.Until(() => TestEngine.Server.Account(2).InviteList.ContainsKey(1));
+			Connector.ComServerPlayer.SendInviteFriendAsking(1, 2);
+			UntilShown("SendInviteFriendRepeatInviting");
+			Connector.ComServerPlayer.AcceptInviteFriendAsking(1, 4);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.FriendList.ContainsKey(4));
+			Connector.ComServerPlayer.DenyInviteFriendAsking(1, 5);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.InviteList.Count == 0);
+			Connector.ComServerPlayer.DeleteFriend(1, 3);
+			TestEngine.Until(() => !ClientData.Instance.ClientAccount.FriendList.ContainsKey(3));
+			Assert.False(TestEngine.Server.Account(3).FriendList.ContainsKey(1));
+			Connector.ComServerPlayer.GiftAPToFriend(1, 4);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.APGiftedList.ContainsKey(4));
+			Assert.Equal(6, TestEngine.Server.Account(4).ActionPoint);
+			Connector.ComServerPlayer.GiftAPToFriend(1, 4);
+			UntilShown("GiftAPToFriendReachLimitTimes");
+		}
+
+		[Fact]
+		public void ShopsSellFacesAndCardsForCoins()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			Connector.ComServerShop.GetPlayerFaceShop(1);
+			TestEngine.Until(() => ClientData.Instance.PlayerFaceShop.Count == 3);
+			Connector.ComServerShop.ExchangePlayerFace(1, "Poozy_Bearizy");
+			UntilShown("ExchangePlayerFaceCoinNotEnough");
+			Connector.ComServerShop.ExchangePlayerFace(1, "Mr_Pineapple");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Coin == 200);
+			Assert.True(ClientData.Instance.ClientAccount.FaceTypeOwned.ContainsKey("Mr_Pineapple"));
+			Connector.ComServerShop.GetSkillCardShop(1);
+			TestEngine.Until(() => ClientData.Instance.SkillCardShop.Count == 3);
+			Connector.ComServerShop.ExchangeSkillCard(1, new Dictionary<string, uint> { { "AddRings", 2 } });
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Coin == 20);
+			Assert.Equal(3u, ClientData.Instance.ClientAccount.SkillCardBox["AddRings"]);
+			Connector.ComServerShop.ExchangeSkillCard(1, new Dictionary<string, uint> { { "StopMotion", 1 } });
+			UntilShown("ExchangeSkillCardCoinNotEnough");
+		}
+
+		[Fact]
+		public void PayStoreIsListedAndEveryPurchaseRefused()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			ServerAPI.GetPayStore(1);
+			TestEngine.Until(() => ClientData.Instance.PayStore.Count == 2);
+			Assert.Equal(0.99f, ClientData.Instance.PayStore["100.gold.coins"].GetRealPrice(), 3);
+			ClientData.Instance.StoreItemBoughtCount = 7;
+			Connector.ComServerStore.GetStoreItemBoughtRecord(1, "100.gold.coins");
+			TestEngine.Until(() => ClientData.Instance.StoreItemBoughtCount == 0);
+			ServerAPI.BuyStoreItem(1, "receipt", "100.gold.coins");
+			UntilShown("BuyStoreItemFailed");
+			Assert.Equal(500ul, TestEngine.Server.Account(1).Coin);
+		}
+
+		[Fact]
+		public void StagesTakeActionPointsAndGiveExperienceAndItems()
+		{
+			TestEngine.Connect();
+			ServerAPI.GuestLogin(2);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Guest");
+			Connector.ComServerStage.EnterStage(2, "Earth", "ROC", "Taiwan", "Taiwan_1");
+			UntilShown("EnterStageAPNotEnough");
+
+			TestEngine.Connect("sailor@example.com", "sail123");
+			Connector.ComServerStage.EnterStage(1, "Earth", "ROC", "Taiwan", "Taiwan_1");
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.ActionPoint == 2);
+			Assert.False(ClientData.Instance.GetStagePassStatus());
+			Connector.ComServerStage.StagePassed(1, new Dictionary<string, uint> { { "1004", 1 } }, 30);
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Experience == 50);
+			Assert.Equal(1u, ClientData.Instance.ClientAccount.CollectItemBox["1004"]);
+			Assert.True(ClientData.Instance.GetStagePassStatus());
+			ClientData.Instance.ClientAccount.StagePassStatus = 0;
+			Connector.ComServerStage.StageFailed(1);
+			TestEngine.Until(() => ClientData.Instance.GetStagePassStatus());
+		}
+
+		[Fact]
+		public void ReconnectsAndLogsInAgainAfterTheServerRestarts()
+		{
+			TestEngine.Connect("sailor@example.com", "sail123");
+			bool reconnected = false;
+			Connector.OnReConnectFinished += ok => reconnected |= ok;
+			int port = TestEngine.Server.Port;
+			TestEngine.Server.Stop();
+			TestEngine.Until(() => !ServerAPI.IsServerConnected());
+			TestEngine.Server.Start(System.Net.IPAddress.Loopback, port);
+			TestEngine.Until(() => reconnected);
+			ClientData.Instance.ClientAccount.Name = "";
+			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Sailor");
+		}
+	}
+}
