@@ -108,6 +108,10 @@ namespace RingsHost
 			if (slider != null) pScreen.Append(" <").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture)).Append('>');
 			HorizontalScrollSnap scroll = pObject.GetComponent<HorizontalScrollSnap>();
 			if (scroll != null) pScreen.Append(" <page ").Append(scroll.CurrentPage).Append('>');
+			foreach (AudioSource source in pObject.GetComponents<AudioSource>().Where(a => a.isPlaying))
+			{
+				pScreen.Append(" (playing ").Append(source.clip.name).Append(')');
+			}
 			Image image = pObject.GetComponent<Image>();
 			if (image != null && image.sprite != null) pScreen.Append(" (").Append(image.sprite.name).Append(image.color == Color.gray ? ", grey" : "").Append(')');
 			else if (image != null && image.color == Color.gray) pScreen.Append(" (grey)");
