@@ -1,11 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using GMProtocol.DataType;
+using ZaldeTra.Localization;
 
 /// <summary>
-/// Store page: three tabs, and one PayStore row per item of the pay store the server sends.
+/// Store page: three tabs, and one PayStore row per item of the pay store the server sends. A row's
+/// purchase goes to the app store; a paid one is sent to the server with its receipt.
 /// </summary>
-public class StorePageEvent : MonoBehaviour
+public class StorePageEvent : MonoBehaviour, IStoreListener
 {
     #region Public Variable
     public static StorePageEvent Instance = null;
@@ -19,6 +22,7 @@ public class StorePageEvent : MonoBehaviour
     [SerializeField]
     RectTransform ContentPayStore;
     List<GameObject> PayStoreList = new List<GameObject> ();
+    IStoreController StoreController;
     #endregion
 
     #region Unity LifeCircle
@@ -26,6 +30,7 @@ public class StorePageEvent : MonoBehaviour
     {
         Instance = this;
         ClonePayStore.SetActive (false);
+        StoreController = UnityPurchasing.Initialize (this);
     }
     private void OnEnable ()
     {
@@ -68,7 +73,20 @@ public class StorePageEvent : MonoBehaviour
     #region Private Method
     private void DoBuyPayStore (string pKey)
     {
-        Debug.Log ("Buy " + pKey);
+        StoreController.InitiatePurchase (pKey);
+    }
+    #endregion
+
+    #region Interface Method
+    public PurchaseProcessingResult ProcessPurchase (PurchaseEventArgs e)
+    {
+        ServerAPI.BuyStoreItem (ClientData.Instance.ClientAccount.SerialNum, e.purchasedProduct.receipt, e.purchasedProduct.id);
+        return PurchaseProcessingResult.Complete;
+    }
+
+    public void OnPurchaseFailed (Product product, PurchaseFailureReason reason)
+    {
+        SystemTips.Instance.ShowMessage (LocalizationService.Instance.GetTextByKey ("900000"), LocalizationService.Instance.GetTextByKey ("900032"), "OK", null);
     }
     #endregion
 }

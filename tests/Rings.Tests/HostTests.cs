@@ -11,20 +11,20 @@ namespace Rings.Tests
 	/// <summary>Each job from the start, through the start program's scenes and the game server stand-in.</summary>
 	public class HostTests
 	{
-		private static string Screen { get { return TestEngine.Screen(); } }
+		internal static string Screen { get { return TestEngine.Screen(); } }
 
-		private static void Click(string pName)
+		internal static void Click(string pName)
 		{
 			TestEngine.Until(() => Program.Find(pName) != null);
 			Engine.Click(Program.Find(pName));
 			Engine.Frames(2);
 		}
 
-		private static void Type(string pName, string pText) { Program.Find(pName).GetComponent<InputField>().text = pText; }
+		internal static void Type(string pName, string pText) { Program.Find(pName).GetComponent<InputField>().text = pText; }
 
-		private static void Shows(string pText) { TestEngine.Until(() => Screen.Contains(pText)); }
+		internal static void Shows(string pText) { TestEngine.Until(() => Screen.Contains(pText), () => Screen); }
 
-		private static void StartGame()
+		internal static void StartGame()
 		{
 			TestEngine.Reset();
 			SceneManager.LoadScene("Start");
@@ -32,7 +32,7 @@ namespace Rings.Tests
 			TestEngine.Until(ServerAPI.IsServerConnected);
 		}
 
-		private static void LoginToMap(string pEmail = "sailor@example.com", string pPassword = "sail123")
+		internal static void LoginToMap(string pEmail = "sailor@example.com", string pPassword = "sail123")
 		{
 			StartGame();
 			Click("ButtonPressStart");
