@@ -78,7 +78,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static string version { get { return Environment.GetEnvironmentVariable("RINGS_VERSION") ?? "1.0.0"; } }
+		public static string version { get { return "1.0.0"; } }
 		public static bool isQuitting { get; internal set; }
 
 		/// <summary>Data root holding Resources/ and StreamingAssets/ (setting RINGS_DATA, else beside the program).</summary>

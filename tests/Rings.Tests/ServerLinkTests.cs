@@ -206,8 +206,11 @@ namespace Rings.Tests
 			TestEngine.Until(() => !ServerAPI.IsServerConnected());
 			TestEngine.Server.Start(System.Net.IPAddress.Loopback, port);
 			TestEngine.Until(() => reconnected);
-			ClientData.Instance.ClientAccount.Name = "";
+			// The login sent again comes first on the new connection, so this request is answered, not refused as offline.
+			ClientData.Instance.ClientAccount = new ClientAccountType();
+			ServerAPI.GetClientAccountPackage(1);
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Sailor");
+			Assert.DoesNotContain("OffLine", TestEngine.Screen());
 		}
 	}
 }
