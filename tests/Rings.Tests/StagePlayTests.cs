@@ -129,9 +129,10 @@ namespace Rings.Tests
 			Shows("ImageIcon (StopMotion)\n        TextOwn \"2\"");
 			Click("ButtonSkillCard");
 			Shows("ButtonUseRect");
-			Click("ButtonUseRect");
+			Engine.Click(Program.Find("ButtonUseRect"));
 			Assert.Equal(3, seconds);
-			TestEngine.Until(() => ClientData.Instance.ClientAccount.SkillCardBox["StopMotion"] == 1);
+			// No game time passes, so the package is still open when the reply rebuilds it.
+			TestEngine.Until(() => Screen.Contains("ImageIcon (StopMotion)\n        TextOwn \"1\""), () => Screen, 0f);
 			Assert.Equal(1u, TestEngine.Server.Account(1).SkillCardBox["StopMotion"]);
 		}
 	}
