@@ -462,9 +462,11 @@ namespace GameServer
 					return Reply(GetSkillCardShopResponseParam.SkillCardShop, Json(seed.SkillCardShop));
 				case OperationCode.k_exchange_skillcard:
 				{
-					me = Player(pSession, p, (byte)ExchangeSkillCardRequestParam.SerialNum, ErrorCode.OnlineOpGameShopPlayerOffline);
+					// The client reads the refused cards from every failure of this operation.
 					Dictionary<string, uint> buy = JsonConvert.DeserializeObject<Dictionary<string, uint>>((string)p[(byte)ExchangeSkillCardRequestParam.BuySkillCardList]);
 					Dictionary<byte, object> failed = Reply(ExchangeSkillCardFailResponseParam.FailSkillCardList, Json(buy));
+					try { me = Player(pSession, p, (byte)ExchangeSkillCardRequestParam.SerialNum, ErrorCode.OnlineOpGameShopPlayerOffline); }
+					catch (Refusal r) { throw new Refusal(r.Code, failed); }
 					if (buy.Keys.Any(k => !seed.SkillCardShop.ContainsKey(k))) throw new Refusal(ErrorCode.ExchangeSkillCardKeyNotExist, failed);
 					if (buy.Any(b => (me.SkillCardBox.TryGetValue(b.Key, out uint n) ? n : 0) + b.Value > 99)) throw new Refusal(ErrorCode.ExchangeSkillCardKeyOverLimit, failed);
 					ulong total = (ulong)buy.Sum(b => (long)seed.SkillCardShop[b.Key].GetRealPrice() * b.Value);
