@@ -121,11 +121,13 @@ namespace UnityEngine
 		private static void Set(string key, object value)
 		{
 			Values[key] = value;
-			File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
+			Save();
 		}
 
+		private static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
+
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
+		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }

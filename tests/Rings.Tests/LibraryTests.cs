@@ -37,7 +37,7 @@ namespace Rings.Tests
 			GameObject holder = new GameObject("Display");
 			holder.SetActive(false);
 			DisplayController controller = holder.AddComponent<DisplayController>();
-			TestEngine.SetField(controller, "Handlers", new[] {
+			RingsHost.Scenes.Set(controller, "Handlers", new[] {
 				new DisplayController.DisplayHandler { Key = 1, DisplayObjects = new[] { shared, oldOnly } },
 				new DisplayController.DisplayHandler { Key = 2, DisplayObjects = new[] { shared, newOnly } } });
 			holder.SetActive(true);

@@ -89,7 +89,7 @@ namespace Rings.Tests
 				GameObject panel = new GameObject(name);
 				panel.transform.SetParent(root.transform, false);
 				object value = name.StartsWith("Success") && name != "Success" ? (object)panel.AddComponent<Text>() : panel.transform;
-				TestEngine.SetField(result, name, value);
+				Scenes.Set(result, name, value);
 			}
 			return result;
 		}
