@@ -49,6 +49,7 @@ public class LobbyPageEvent : MonoBehaviour
     Button ButtonAddCoin;
     [SerializeField]
     GameObject ImageHaveAward;
+    Coroutine RecoverTimer;
     #endregion
     #region Unity LifeCircle
     private void Awake ()
@@ -149,8 +150,9 @@ public class LobbyPageEvent : MonoBehaviour
 
     #region Public Method
     /// <summary>
-    /// Refreshes every lobby field from ClientData.Instance.ClientAccount; each call with recovery
-    /// pending and fewer than 5 action points starts another countdown coroutine.
+    /// Refreshes every lobby field from ClientData.Instance.ClientAccount. One countdown runs at a
+    /// time: a refresh stops the running one and starts again from the seconds it left, unless it
+    /// shows 00:00 and is about to ask for the account package.
     /// </summary>
     public void SetPlayerState()
     {
@@ -173,11 +175,13 @@ public class LobbyPageEvent : MonoBehaviour
         TextLifeTimer.text = MathTime (ClientDataScript.ClientAccount.APRecoverSec);
 
         TextCoin.text = ClientDataScript.ClientAccount.Coin.ToString ();
+        if ( RecoverTimer != null && ( ClientDataScript.ClientAccount.APRecoverSec > 0 || ClientDataScript.ClientAccount.ActionPoint >= 5 ) )
+            StopCoroutine (RecoverTimer);
         // 5 is the action point count at which the countdown stops; at or above it the timer shows
         // 00:00.
         if ( ClientDataScript.ClientAccount.APRecoverSec > 0 && ClientDataScript.ClientAccount.ActionPoint < 5 )
         {
-            StartCoroutine (PlayRecoverTimer ());
+            RecoverTimer = StartCoroutine (PlayRecoverTimer ());
         }
         else if ( ClientDataScript.ClientAccount.ActionPoint >= 5 )
         {
@@ -219,6 +223,8 @@ public class LobbyPageEvent : MonoBehaviour
         // while Time.timeScale is 0.
         for ( int i = RecoverTime; i >= 0; i-- )
         {
+            // Kept in the account, so a refresh without a new account package goes on from here.
+            ClientDataScript.ClientAccount.APRecoverSec = (ushort)i;
             TextLifeTimer.text = MathTime (i);
             yield return new WaitForSecondsRealtime (1);
         }

@@ -169,10 +169,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines.Where(c => c.owner == this)) c.done = true;
-		}
+		public void StopCoroutine(Coroutine routine) { routine.done = true; }
 	}
 
 	public class Transform : Component, IEnumerable

@@ -140,9 +140,18 @@ namespace Rings.Tests
 			Assert.Contains("ProgressBarExp <0.30>", Screen);
 			Assert.Contains("ImageHaveAward", Screen);
 			Assert.Contains("AudioController (playing Lobby)", Screen);
-			string timer = Program.Find("TextLifeTimer").GetComponent<Text>().text;
+			Text timer = Program.Find("TextLifeTimer").GetComponent<Text>();
+			TestEngine.Settle();
+			string shown = timer.text;
 			Engine.Advance(2);
-			Assert.NotEqual(timer, Program.Find("TextLifeTimer").GetComponent<Text>().text);
+			Assert.NotEqual(shown, timer.text);
+			// A refresh without a new account package (as after an exchange) keeps one countdown going on.
+			LobbyPageEvent.Instance.SetPlayerState();
+			for (int i = 0; i < 8; i++, shown = timer.text)
+			{
+				Engine.Advance(0.25f);
+				Assert.True(string.CompareOrdinal(timer.text, shown) <= 0, shown + " then " + timer.text);
+			}
 			ClientData.Instance.ClientAccount.Name = "";
 			Engine.Advance(60);
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Sailor");
