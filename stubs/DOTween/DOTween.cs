@@ -1,6 +1,5 @@
-// Stand-in for the tween library: every tween sets its end value at once; a Sequence only keeps
-// its tweens so that Kill can be called on it.
-using System.Collections.Generic;
+// Stand-in for the tween library: every tween sets its end value at once; Append, Join and Kill on
+// a Sequence do nothing more.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,9 +12,8 @@ namespace DG.Tweening
 
 	public class Sequence : Tween
 	{
-		private List<Tween> tweens = new List<Tween>();
-		public Sequence Append(Tween t) { tweens.Add(t); return this; }
-		public Sequence Join(Tween t) { tweens.Add(t); return this; }
+		public Sequence Append(Tween t) { return this; }
+		public Sequence Join(Tween t) { return this; }
 	}
 
 	public static class DOTween

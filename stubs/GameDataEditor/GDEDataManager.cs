@@ -9,13 +9,10 @@ namespace GameDataEditor
 	{
 		private static Dictionary<string, Dictionary<string, object>> items = new Dictionary<string, Dictionary<string, object>>();
 
-		public static bool isInitialized { get; private set; }
-
 		public static bool InitFromText(string dataText)
 		{
 			items = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string, object>>>(dataText);
-			isInitialized = items != null;
-			return isInitialized;
+			return items != null;
 		}
 
 		public static bool Get(string key, out Dictionary<string, object> data)

@@ -36,6 +36,7 @@ namespace GameServer
 		{
 			public Stream Stream;
 			public ulong SerialNum;
+			public Dictionary<byte, object> LoginResult;
 		}
 
 		private class Refusal : Exception
@@ -140,7 +141,7 @@ namespace GameServer
 						Send(pSession, WireFormat.Response, code, error, reply);
 						if (code == (byte)OperationCode.k_password_login || code == (byte)OperationCode.k_guest_login)
 						{
-							Send(pSession, WireFormat.Event, (byte)EventCode.LoginClientAccountResult, ErrorCode.NoError, loginResult);
+							Send(pSession, WireFormat.Event, (byte)EventCode.LoginClientAccountResult, ErrorCode.NoError, pSession.LoginResult);
 						}
 					}
 				}
@@ -148,8 +149,6 @@ namespace GameServer
 			catch (Exception) { }
 			lock (stateLock) sessions.Remove(pSession);
 		}
-
-		private Dictionary<byte, object> loginResult;
 
 		private void Send(Session pSession, byte pKind, byte pCode, ErrorCode pError, Dictionary<byte, object> pParameters)
 		{
@@ -244,7 +243,7 @@ namespace GameServer
 				pAccount.LastLoginDate = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss");
 				pAccount.TotalLoginTimes++;
 			}
-			loginResult = Reply(LoginClientAccountResultParam.ErrorCode, (byte)pError, LoginClientAccountResultParam.SerialNum, (long)(pError == ErrorCode.NoError ? pAccount.SerialNum : 0));
+			pSession.LoginResult = Reply(LoginClientAccountResultParam.ErrorCode, (byte)pError, LoginClientAccountResultParam.SerialNum, (long)(pError == ErrorCode.NoError ? pAccount.SerialNum : 0));
 			return null;
 		}
 

@@ -35,7 +35,6 @@ namespace ExitGames.Client.Photon
 	{
 		public byte OperationCode;
 		public short ReturnCode;
-		public string DebugMessage;
 		public Dictionary<byte, object> Parameters;
 	}
 

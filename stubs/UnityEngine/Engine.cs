@@ -29,7 +29,6 @@ namespace UnityEngine
 		public static void Frame(float pDeltaTime = FrameTime)
 		{
 			Time.frameCount++;
-			Time.deltaTime = pDeltaTime;
 			Time.time += pDeltaTime;
 			Time.realtimeSinceStartup += pDeltaTime;
 			keysDown = keysPressed;

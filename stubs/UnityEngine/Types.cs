@@ -62,7 +62,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float time { get; internal set; }
-		public static float deltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 	}
@@ -185,10 +184,9 @@ namespace UnityEngine
 		public bool playOnAwake = true;
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
-		public AudioClip lastOneShot { get; private set; }
 		public void Play() { isPlaying = clip != null; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { lastOneShot = clip; }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	/// <summary>
@@ -256,7 +254,6 @@ namespace UnityEngine
 	{
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return true; } }
 
 		public WWW(string url)
 		{

@@ -110,7 +110,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : MonoBehaviour
 	{
-		public bool interactable = true;
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -121,7 +120,7 @@ namespace UnityEngine.UI
 
 		public void OnPointerClick(PointerEventData eventData)
 		{
-			if (interactable && gameObject.activeInHierarchy) onClick.Invoke();
+			if (gameObject.activeInHierarchy) onClick.Invoke();
 		}
 	}
 

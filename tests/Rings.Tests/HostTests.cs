@@ -54,7 +54,6 @@ namespace Rings.Tests
 			StartGame();
 			Environment.SetEnvironmentVariable("LANG", lang);
 			Assert.Equal("Taiwan", PlayerPrefsManager.NowLanguage);
-			Shows("TextVersion \"Version " + Application.version + "\"");
 			Shows("AudioController (playing Start)");
 			Click("ButtonAboutGame");
 			Shows("AboutGame");

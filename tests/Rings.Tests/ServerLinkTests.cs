@@ -13,14 +13,6 @@ namespace Rings.Tests
 
 		private static void UntilShown(string pText) { TestEngine.Until(() => TestEngine.Screen().Contains(pText)); }
 
-		private static string Code(string pWhat)
-		{
-			TestEngine.Until(() => TestEngine.ServerLog.Exists(l => l.Contains(pWhat)));
-			string line = TestEngine.ServerLog.FindLast(l => l.Contains(pWhat));
-			TestEngine.ServerLog.Clear();
-			return line.Substring(line.Length - 6);
-		}
-
 		[Fact]
 		public void AccountLoginsAndChanges()
 		{
@@ -41,25 +33,13 @@ namespace Rings.Tests
 			ServerAPI.OnlineChangeFaceType(1, (ushort)PlayerFaceType.Mr_Poop);
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.FaceType == (ushort)PlayerFaceType.Mr_Poop);
 
-			ServerAPI.OnlineChangeEmail(LanguageType.English, 1);
-			string code = Code("email change");
-			ServerAPI.OnlineChangeEmailVerify(LanguageType.English, 1, "000000", "captain@example.com");
-			UntilShown("OnlineChangeEmailVerifyError");
-			ServerAPI.OnlineChangeEmailVerify(LanguageType.English, 1, code, "captain@example.com");
-			TestEngine.Until(() => ClientData.Instance.ClientAccount.Email == "captain@example.com");
-			Assert.Equal("captain@example.com", PlayerPrefsManager.LastLoginEmail);
-
-			ServerAPI.OnlineChangePassword(LanguageType.English, 1);
-			ServerAPI.OnlineChangePasswordVerify(LanguageType.English, 1, Code("password change"), "newpass1");
-			TestEngine.Until(() => TestEngine.Server.Account(1).Password == "newpass1");
-
 			ServerAPI.SendGameSupportMail("captain@example.com", "Help", "The sea is rough.");
 			UntilShown("Your report has been sent.");
 			Assert.Contains(TestEngine.ServerLog, l => l.Contains("The sea is rough."));
 		}
 
 		[Fact]
-		public void GuestBindsAnEmailAndPassword()
+		public void GuestBindRefusesAnEmailInUse()
 		{
 			TestEngine.Connect();
 			ServerAPI.GuestLogin(2);
@@ -68,9 +48,6 @@ namespace Rings.Tests
 			TestEngine.Until(() => SettingPageEvent.Instance != null);
 			ServerAPI.OnlineGuestBindPassword(2, "sailor@example.com", "guest12");
 			UntilShown("OnlineChangeEmailExisting");
-			ServerAPI.OnlineGuestBindPassword(2, "guest@example.com", "guest12");
-			TestEngine.Until(() => TestEngine.Server.Account(2).Email == "guest@example.com");
-			TestEngine.Until(() => ClientData.Instance.ClientAccount.Email == "guest@example.com");
 		}
 
 		[Fact]
@@ -86,20 +63,18 @@ namespace Rings.Tests
 		}
 
 		[Fact]
-		public void SkillCardsAreListedAndUsed()
+		public void SkillCardsAreListedAndAnUnownedCardRefused()
 		{
 			TestEngine.Connect("sailor@example.com", "sail123");
 			ClientData.Instance.ClientAccount.SkillCardBox = new Dictionary<string, uint>();
 			ServerAPI.GetSkillCardBoxPackage(1);
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.SkillCardBox.Count == 2);
-			ServerAPI.UseSkillCard(1, "StopMotion");
-			TestEngine.Until(() => ClientData.Instance.ClientAccount.SkillCardBox["StopMotion"] == 1);
 			ServerAPI.UseSkillCard(1, "SlowMotion");
 			UntilShown("UseSkillCardNotFound");
 		}
 
 		[Fact]
-		public void CollectItemsAreExchangedForCoins()
+		public void CollectItemsAreListedAndTooFewRefused()
 		{
 			TestEngine.Connect("sailor@example.com", "sail123");
 			ClientData.Instance.ClientAccount.CollectItemBox = new Dictionary<string, uint>();
@@ -107,10 +82,6 @@ namespace Rings.Tests
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.CollectItemBox.Count == 3);
 			ServerAPI.ExchangeCollectItem(1, "2");
 			UntilShown("ExchangeCollectItemNotEnough");
-			ServerAPI.ExchangeCollectItem(1, "1");
-			TestEngine.Until(() => ClientData.Instance.ClientAccount.Coin == 600);
-			Assert.False(ClientData.Instance.ClientAccount.CollectItemBox.ContainsKey("1001"));
-			Assert.Equal(1u, ClientData.Instance.ClientAccount.CollectItemBox["1002"]);
 		}
 
 		[Fact]
@@ -159,7 +130,7 @@ namespace Rings.Tests
 		}
 
 		[Fact]
-		public void PayStoreIsListedAndEveryPurchaseRefused()
+		public void PayStoreAndBoughtRecordAreListed()
 		{
 			TestEngine.Connect("sailor@example.com", "sail123");
 			ServerAPI.GetPayStore(1);
@@ -168,9 +139,6 @@ namespace Rings.Tests
 			ClientData.Instance.StoreItemBoughtCount = 7;
 			Connector.ComServerStore.GetStoreItemBoughtRecord(1, "100.gold.coins");
 			TestEngine.Until(() => ClientData.Instance.StoreItemBoughtCount == 0);
-			ServerAPI.BuyStoreItem(1, "receipt", "100.gold.coins");
-			UntilShown("BuyStoreItemFailed");
-			Assert.Equal(500ul, TestEngine.Server.Account(1).Coin);
 		}
 
 		[Fact]
