@@ -46,9 +46,8 @@ public class ExchargeList : MonoBehaviour
         CollectIdList.Add(ThisExchargeList.Collect05);
         CollectIdList.Add(ThisExchargeList.Collect06);
 
-        // The coroutine starts before the ownership check, so its first step sets image 0 to white
-        // right after CheckHaveCollect may have greyed it; later images are reset one frame at a
-        // time.
+        // The coroutine starts before the ownership check and sets each image white one frame at a
+        // time; it leaves the image that CheckHaveCollect greyed.
         StartCoroutine(DoClonePrize());
 
         // Only the first missing collectible is greyed, because the check returns on the first
@@ -104,11 +103,12 @@ public class ExchargeList : MonoBehaviour
                 createrect.width = collecttexture.width;
                 createrect.height = collecttexture.height;
                 ImageCollectList[i].sprite = Sprite.Create(collecttexture, createrect, Vector2.zero);
-                // The spawned prefab is destroyed only when a texture was found; otherwise it
-                // stays in the scene.
-                Destroy(clonecollect);
             }
-            ImageCollectList[i].color = Color.white;
+            Destroy(clonecollect);
+            if (ImageCollectList[i].color != Color.gray)
+            {
+                ImageCollectList[i].color = Color.white;
+            }
             yield return null;
         }
     }

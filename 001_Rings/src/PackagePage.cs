@@ -27,6 +27,7 @@ public class PackagePage : MonoBehaviour
     System.Collections.Generic.List<GameObject> SkillCardList = new System.Collections.Generic.List<GameObject> ();
     float TweenTime = 0.25f;
     bool IsDoTween;
+    Coroutine SetPakeageRoutine;
     #endregion
 
     #region UnityLifeCircle
@@ -56,6 +57,8 @@ public class PackagePage : MonoBehaviour
     }
     private void OnDisable ()
     {
+        // Hiding stops the card-building coroutine, so the loading overlay it showed goes here.
+        Loading.Instance.DestroyLoading ();
         // Cards are destroyed whenever the panel is hidden, so each opening rebuilds the list from
         // a new server reply.
         if ( SkillCardList.Count > 0 )
@@ -101,7 +104,7 @@ public class PackagePage : MonoBehaviour
     // This function is batched to reduce lags when there are huge data
     public void RunSetPakeage (System.Collections.Generic.Dictionary<string, uint> pSkillCardBox)
     {
-        StartCoroutine (SetPakeage (pSkillCardBox));
+        SetPakeageRoutine = StartCoroutine (SetPakeage (pSkillCardBox));
     }
     #endregion
     #region Corountine
@@ -151,6 +154,12 @@ public class PackagePage : MonoBehaviour
     #region Interface Method
     public void ResetPackage (System.Collections.Generic.Dictionary<string, uint> pSkillCardBox)
     {
+        // A build still adding cards is stopped first, with the loading overlay it showed.
+        if ( SetPakeageRoutine != null )
+        {
+            StopCoroutine (SetPakeageRoutine);
+            Loading.Instance.DestroyLoading ();
+        }
         //把SkillCardList裡面準備好的所有卡片清掉
         if ( SkillCardList.Count > 0 )
         {
@@ -160,7 +169,7 @@ public class PackagePage : MonoBehaviour
             }
             SkillCardList.Clear ();
         }
-        StartCoroutine (SetPakeage (pSkillCardBox));
+        SetPakeageRoutine = StartCoroutine (SetPakeage (pSkillCardBox));
     }
     #endregion
 

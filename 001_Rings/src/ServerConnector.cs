@@ -74,6 +74,7 @@ public class ServerConnector : Singleton<ServerConnector>
 
     private bool _isServerConnected;
     private bool IsServerReConnected;
+    private bool IsServerDisconnecting;
 
     void Awake()
     {
@@ -203,9 +204,12 @@ public class ServerConnector : Singleton<ServerConnector>
     void onConnectionDisconnect()
     {
         // Setting false while no reconnect is pending reports nothing; the flag is raised only
-        // afterwards by ReConnect.
+        // afterwards by ReConnect. A disconnect asked for by ServerDisconnect does not reconnect.
         IsServerConnected = false;
-        ReConnect();
+        if (!IsServerDisconnecting)
+        {
+            ReConnect();
+        }
     }
 
     void ReConnect()
@@ -238,11 +242,13 @@ public class ServerConnector : Singleton<ServerConnector>
 
     public void ServerConnect()
     {
+        IsServerDisconnecting = false;
         _photonService.Connect(SERVER_IP, SERVER_PORT, SERVER_NAME);
     }
 
     public void ServerDisconnect()
     {
+        IsServerDisconnecting = true;
         _photonService.Disconnect();
     }
 

@@ -337,7 +337,7 @@ public class SettingPageEvent : MonoBehaviour
 		}
 		if (Button.Equals(ButtonSendReport.gameObject))
 		{
-			if (!string.IsNullOrEmpty(InputFieldTitle.text) || !string.IsNullOrEmpty(InputFieldContent.text))
+			if (!string.IsNullOrEmpty(InputFieldTitle.text) && !string.IsNullOrEmpty(InputFieldContent.text))
 			{
 				ServerAPI.SendGameSupportMail(ClientData.Instance.ClientAccount.Email, InputFieldTitle.text, InputFieldContent.text);
 			}
@@ -393,7 +393,7 @@ public class SettingPageEvent : MonoBehaviour
 	{
 		if (ClientData.Instance.ClientAccount.Email != InputFieldOldEmail.text)
 		{
-			SystemTips.Instance.ShowMessage(LocalizationService.Instance.GetTextByKey("900000"), LocalizationService.Instance.GetTextByKey("900016"), "OK", null);
+			SystemTips.Instance.ShowMessage(LocalizationService.Instance.GetTextByKey("900000"), LocalizationService.Instance.GetTextByKey("900018"), "OK", null);
 			return true;
 		}
 		if (!EmailRegex.IsMatch(InputFieldNewEmail.text))

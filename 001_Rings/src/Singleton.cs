@@ -40,7 +40,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
 		}
 	}
 	
-	public void OnDestroy () {
+	private void OnApplicationQuit () {
 		applicationIsQuitting = true;
+	}
+
+	// Any other destroy leaves Instance to find or create the next one.
+	public void OnDestroy () {
 	}
 }

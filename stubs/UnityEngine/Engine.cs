@@ -97,7 +97,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 		}
 
-		private static IEnumerable<MonoBehaviour> Live()
+		internal static IEnumerable<MonoBehaviour> Live()
 		{
 			return objects.ToList().SelectMany(g => g.components.ToList()).OfType<MonoBehaviour>();
 		}

@@ -97,7 +97,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static void Quit() { isQuitting = true; }
+		/// <summary>Sends OnApplicationQuit to every live behaviour; the host then stops.</summary>
+		public static void Quit()
+		{
+			isQuitting = true;
+			foreach (MonoBehaviour m in Engine.Live().Where(m => m.awoken).ToList()) Engine.Call(m, "OnApplicationQuit");
+		}
 	}
 
 	/// <summary>Kept in the JSON file that RINGS_PREFS names (default: PlayerPrefs.json in the temp folder).</summary>
@@ -250,7 +255,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Reads a file:// URL or a plain path at once; yielding it finishes in the same step.</summary>
-	public class WWW : IEnumerator
+	public class WWW : IEnumerator, IDisposable
 	{
 		public string text { get; private set; }
 		public string error { get; private set; }
@@ -265,5 +270,7 @@ namespace UnityEngine
 		public object Current { get { return null; } }
 		public bool MoveNext() { return false; }
 		public void Reset() { }
+		/// <summary>Nothing to release: the text is read at once.</summary>
+		public void Dispose() { }
 	}
 }

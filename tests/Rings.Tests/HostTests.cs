@@ -183,6 +183,14 @@ namespace Rings.Tests
 			Click("ButtonClose");
 			Engine.Advance(0.5f);
 			Assert.Null(Program.Find("PackagePage"));
+
+			// Hidden while its cards are still being built: the loading overlay goes too.
+			Click("ButtonPackage");
+			Engine.Advance(0.3f);
+			PackagePage.Instance.RunSetPakeage(ClientData.Instance.ClientAccount.SkillCardBox);
+			Program.Find("PackagePage").SetActive(false);
+			Engine.Frames(1);
+			Assert.DoesNotContain("Loading", Screen);
 		}
 
 		[Fact]
@@ -230,6 +238,9 @@ namespace Rings.Tests
 
 			Click("ButtonReport");
 			Type("InputFieldTitle", "Help");
+			Click("ButtonSendReport");
+			TestEngine.Settle();
+			Assert.DoesNotContain("SystemTips", Screen);
 			Type("InputFieldContent", "Lost at sea.");
 			Click("ButtonSendReport");
 			Shows("Your report has been sent.");
@@ -250,7 +261,7 @@ namespace Rings.Tests
 			Shows("InputFieldOldEmail");
 			Type("InputFieldOldEmail", "other@example.com");
 			Click("ButtonEditEmail");
-			Shows("That is not allowed.");
+			Shows("The old email is wrong.");
 			Click("ButtonOK");
 			Type("InputFieldOldEmail", "sailor@example.com");
 			Type("InputFieldNewEmail", "captain@example");

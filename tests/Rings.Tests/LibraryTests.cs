@@ -38,7 +38,7 @@ namespace Rings.Tests
 			holder.SetActive(false);
 			DisplayController controller = holder.AddComponent<DisplayController>();
 			RingsHost.Scenes.Set(controller, "Handlers", new[] {
-				new DisplayController.DisplayHandler { Key = 1, DisplayObjects = new[] { shared, oldOnly } },
+				new DisplayController.DisplayHandler { Key = 1, DisplayObjects = new[] { shared, null, oldOnly } },
 				new DisplayController.DisplayHandler { Key = 2, DisplayObjects = new[] { shared, newOnly } } });
 			holder.SetActive(true);
 			controller.DeactivateMismatch(1, 2);

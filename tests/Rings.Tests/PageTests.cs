@@ -39,6 +39,7 @@ namespace Rings.Tests
 			Assert.Contains("ImageIcon (Apple)\n          TextOwn \"1\"", Screen);
 			Assert.Contains("ImageIcon (Banana)\n          TextOwn \"2\"", Screen);
 			Assert.Contains("ImageExchargeList (grey)\n          TextGetCoinNumber \"300\"", Screen);
+			Shows("ImageCollect2 (Conch, grey)");
 			Assert.Contains("ImageExchargeList\n          TextGetCoinNumber \"100\"", Screen);
 			Click("ButtonTreasureInfo#2");
 			Shows("TextInfoName \"Banana\"");

@@ -179,6 +179,18 @@ namespace Rings.Tests
 			ServerAPI.GetClientAccountPackage(1);
 			TestEngine.Until(() => ClientData.Instance.ClientAccount.Name == "Sailor");
 			Assert.DoesNotContain("OffLine", TestEngine.Screen());
+
+			// A disconnect asked for stays; a destroyed connector is made again on the next call.
+			bool retried = false;
+			Connector.OnReConnect += () => retried = true;
+			Connector.ServerDisconnect();
+			TestEngine.Until(() => !ServerAPI.IsServerConnected());
+			TestEngine.Settle();
+			Assert.False(retried || ServerAPI.IsServerConnected());
+			Object.Destroy(Connector.gameObject);
+			Engine.Frames(1);
+			ServerAPI.ServerConnect();
+			TestEngine.Until(ServerAPI.IsServerConnected);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace GameDataHelper
 		{
 			// DefaultPath is virtual and is read in the base constructor, so subclasses must
 			// return a constant from it.
-			DataPath = System.IO.Path.Combine(Application.streamingAssetsPath, DefaultPath);
+			DataPath = System.IO.Path.Combine(Application.streamingAssetsPath, DefaultPath.TrimStart('/'));
 		}
 
 		#endregion 

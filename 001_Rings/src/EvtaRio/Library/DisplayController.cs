@@ -50,7 +50,8 @@ namespace EvtaRio.Library
 				{
 					GameObject displayObject = oldDisplayObjects[i];
 
-					if (IsMatch(displayObject, newDisplayObjects))
+					// Null slots left empty in the inspector are skipped, as SetActive does.
+					if (displayObject == null || IsMatch(displayObject, newDisplayObjects))
 					{
 						continue;
 					}

@@ -52,6 +52,7 @@ namespace EvtaRio.Library
 			{
 				Debug.LogError("WWW Call Error:" + www.error);
 			}
+			www.Dispose();
 		}
 
 		#endregion

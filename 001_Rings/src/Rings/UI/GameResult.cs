@@ -15,6 +15,8 @@ namespace Rings.UI {
 
         private const Single ANIMATION_DURATION = 1;
         Sequence animatedSequence;
+        // Every running sequence, since the exp and the life buff each start one.
+        System.Collections.Generic.List<Sequence> animatedSequences = new System.Collections.Generic.List<Sequence>();
 
         private void Awake() {
             // Hidden until SetSuccessExp shows it.
@@ -36,11 +38,12 @@ namespace Rings.UI {
                 Fail.gameObject.SetActive(true);
             }
 
-            if (animatedSequence != null) {
+            foreach (Sequence tAnimatedSequence in animatedSequences) {
                 // Kill(true) completes the running tween first, so a graphic left mid-animation
                 // snaps back to its original position and colour before reuse.
-                animatedSequence.Kill(true);
+                tAnimatedSequence.Kill(true);
             }
+            animatedSequences.Clear();
             SuccessLifeBuff.gameObject.SetActive(false);
         }
 
@@ -70,6 +73,7 @@ namespace Rings.UI {
             ResetAlphaToZero(pGraphic);
 
             animatedSequence = DOTween.Sequence();
+            animatedSequences.Add(animatedSequence);
             animatedSequence.Append(pGraphic.rectTransform.DOLocalMoveY(tOriginalY, ANIMATION_DURATION));
             animatedSequence.Join(pGraphic.DOColor(tOriginalColor, ANIMATION_DURATION));
         }
