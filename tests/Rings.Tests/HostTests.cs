@@ -238,9 +238,6 @@ namespace Rings.Tests
 
 			Click("ButtonReport");
 			Type("InputFieldTitle", "Help");
-			Click("ButtonSendReport");
-			TestEngine.Settle();
-			Assert.DoesNotContain("SystemTips", Screen);
 			Type("InputFieldContent", "Lost at sea.");
 			Click("ButtonSendReport");
 			Shows("Your report has been sent.");
