@@ -14,7 +14,6 @@ namespace Rings.UI {
         [SerializeField] private RectTransform Fail;
 
         private const Single ANIMATION_DURATION = 1;
-        Sequence animatedSequence;
         // Every running sequence, since the exp and the life buff each start one.
         System.Collections.Generic.List<Sequence> animatedSequences = new System.Collections.Generic.List<Sequence>();
 
@@ -72,7 +71,7 @@ namespace Rings.UI {
             AdjustY(pGraphic.rectTransform, -50);
             ResetAlphaToZero(pGraphic);
 
-            animatedSequence = DOTween.Sequence();
+            Sequence animatedSequence = DOTween.Sequence();
             animatedSequences.Add(animatedSequence);
             animatedSequence.Append(pGraphic.rectTransform.DOLocalMoveY(tOriginalY, ANIMATION_DURATION));
             animatedSequence.Join(pGraphic.DOColor(tOriginalColor, ANIMATION_DURATION));
