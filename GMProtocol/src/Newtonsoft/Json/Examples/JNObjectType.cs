@@ -1,4 +1,4 @@
-namespace RenleRa.Json.Examples
+namespace Newtonsoft.Json.Examples
 {
     /// <summary>
     /// Members take 0 and 1 implicitly, so reordering them changes their numeric values.
