@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using GMProtocol.DataType;
@@ -193,27 +192,27 @@ public class SettingPageEvent : MonoBehaviour
 
 	private void AddEventListener()
 	{
-		EventTriggerListener.Get(ButtonFBBinding.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonFBBinding.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonMusic.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonMusic.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonBinding.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonBinding.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonModify.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonModify.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonReport.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonReport.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonTaiwan.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonTaiwan.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonAmerica.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonAmerica.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ImageFaceBack.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ImageFaceBack.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonFaceEdit.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonFaceEdit.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonEditName.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonEditName.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonDoEditEmail.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonDoEditEmail.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonEditEmail.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonEditEmail.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonDoEditPassword.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonDoEditPassword.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonEditPassword.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonEditPassword.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonCloseEdit.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonCloseEdit.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonSendReport.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonSendReport.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonCloseReport.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonCloseReport.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonCloseMusic.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonCloseMusic.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonSendBinding.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonSendBinding.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonCloseBinding.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonCloseBinding.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
-		EventTriggerListener.Get(ButtonClose.gameObject).onClick = (EventTriggerListener.VoidDelegate)Delegate.Combine(EventTriggerListener.Get(ButtonClose.gameObject).onClick, new EventTriggerListener.VoidDelegate(OnClick));
+		EventTriggerListener.Get(ButtonFBBinding.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonMusic.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonBinding.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonModify.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonReport.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonTaiwan.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonAmerica.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ImageFaceBack.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonFaceEdit.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonEditName.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonDoEditEmail.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonEditEmail.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonDoEditPassword.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonEditPassword.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonCloseEdit.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonSendReport.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonCloseReport.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonCloseMusic.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonSendBinding.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonCloseBinding.gameObject).onClick += OnClick;
+		EventTriggerListener.Get(ButtonClose.gameObject).onClick += OnClick;
 	}
 
 	private void SetMusicVolume()
@@ -445,15 +444,15 @@ public class SettingPageEvent : MonoBehaviour
 
 	private void SetChangeFace()
 	{
-		GameObject gameObject = null;
+		GameObject clone = null;
 		EditFace editFace = null;
 		foreach (KeyValuePair<string, uint> keyValuePair in ClientData.Instance.ClientAccount.FaceTypeOwned)
 		{
 			if (keyValuePair.Value > 0)
 			{
-				gameObject = UnityEngine.Object.Instantiate(CloneFaceClick);
-				FaceClickList.Add(gameObject);
-				editFace = gameObject.GetComponent<EditFace>();
+				clone = Instantiate(CloneFaceClick);
+				FaceClickList.Add(clone);
+				editFace = clone.GetComponent<EditFace>();
 				editFace.SetFace(keyValuePair.Key, FaceContent);
 			}
 		}
@@ -467,7 +466,7 @@ public class SettingPageEvent : MonoBehaviour
 		}
 		for (int i = 0; i < FaceClickList.Count; i++)
 		{
-			UnityEngine.Object.Destroy(FaceClickList[i]);
+			Destroy(FaceClickList[i]);
 		}
 		FaceClickList.Clear();
 	}
