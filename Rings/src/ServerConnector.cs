@@ -80,7 +80,7 @@ public class ServerConnector : Singleton<ServerConnector>
     {
         _photonService = new PhotonService();
         ComServerBroadcast = gameObject.AddComponent<ServerBroadcast>();
-        if ((ComServerBroadcast != null))
+        if (ComServerBroadcast != null)
         {
             // Unsubscribing first keeps the handler from being registered twice if Awake runs
             // again on the same service.
@@ -137,10 +137,10 @@ public class ServerConnector : Singleton<ServerConnector>
         // reference to it.
         gameObject.AddComponent<ServerAutoReLoginProcessor>();
 
-        _photonService.OnConnectionConnect -= new Action(this.onConnectionConnect);
-        _photonService.OnConnectionConnect += new Action(this.onConnectionConnect);
-        _photonService.OnConnectionDisconnect -= new Action(this.onConnectionDisconnect);
-        _photonService.OnConnectionDisconnect += new Action(this.onConnectionDisconnect);
+        _photonService.OnConnectionConnect -= onConnectionConnect;
+        _photonService.OnConnectionConnect += onConnectionConnect;
+        _photonService.OnConnectionDisconnect -= onConnectionDisconnect;
+        _photonService.OnConnectionDisconnect += onConnectionDisconnect;
     }
 
     void Update()
@@ -156,43 +156,43 @@ public class ServerConnector : Singleton<ServerConnector>
         // reaches onConnectionDisconnect and does not start a reconnect while the object is being
         // destroyed.
         base.OnDestroy();
-        if ((ComServerBroadcast != null))
+        if (ComServerBroadcast != null)
         {
             _photonService.OnReceiveEvent -= ComServerBroadcast.OnReceiveEvent;
         }
 
-        if ((ComServerAccount != null))
+        if (ComServerAccount != null)
         {
             _photonService.OnReceiveOperationDone -= ComServerAccount.OnReceiveOperationDone;
             _photonService.OnReceiveOperationFail -= ComServerAccount.OnReceiveOperationFail;
         }
 
-        if ((ComServerPlayer != null))
+        if (ComServerPlayer != null)
         {
             _photonService.OnReceiveOperationDone -= ComServerPlayer.OnReceiveOperationDone;
             _photonService.OnReceiveOperationFail -= ComServerPlayer.OnReceiveOperationFail;
         }
 
-        if ((ComServerShop != null))
+        if (ComServerShop != null)
         {
             _photonService.OnReceiveOperationDone -= ComServerShop.OnReceiveOperationDone;
             _photonService.OnReceiveOperationFail -= ComServerShop.OnReceiveOperationFail;
         }
 
-        if ((ComServerStore != null))
+        if (ComServerStore != null)
         {
             _photonService.OnReceiveOperationDone -= ComServerStore.OnReceiveOperationDone;
             _photonService.OnReceiveOperationFail -= ComServerStore.OnReceiveOperationFail;
         }
 
-        if ((ComServerStage != null))
+        if (ComServerStage != null)
         {
             _photonService.OnReceiveOperationDone -= ComServerStage.OnReceiveOperationDone;
             _photonService.OnReceiveOperationFail -= ComServerStage.OnReceiveOperationFail;
         }
 
-        _photonService.OnConnectionConnect -= new Action(this.onConnectionConnect);
-        _photonService.OnConnectionDisconnect -= new Action(this.onConnectionDisconnect);
+        _photonService.OnConnectionConnect -= onConnectionConnect;
+        _photonService.OnConnectionDisconnect -= onConnectionDisconnect;
         _photonService.Disconnect();
     }
 

@@ -11,7 +11,7 @@ namespace EvtaRio.Library
 
 		public static GameObject Spawn(GameObject pPrefab, Transform pParent, Vector3 pPosition, bool pResetScale = true)
 		{
-			GameObject instance = GameObject.Instantiate(pPrefab) as GameObject;
+			GameObject instance = GameObject.Instantiate(pPrefab);
 
 			// Setting the parent keeps world scale, so the scale is reset to 1 unless asked
 			// otherwise.

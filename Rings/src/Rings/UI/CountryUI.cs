@@ -72,7 +72,7 @@ namespace Rings.UI {
         private CountryPage CreateCountryPage(GDEStateData pStateData) {
             // The prefab was deactivated in DisplayCoroutine, so clones start inactive and are
             // enabled here after setup.
-            GameObject CountryPageObject = Instantiate(PagePrefab) as GameObject;
+            GameObject CountryPageObject = Instantiate(PagePrefab);
             CountryPage tCountryPage = CountryPageObject.GetComponent<CountryPage>();
 
             tCountryPage.DoInitialization(pStateData);

@@ -49,7 +49,7 @@ namespace Rings.UI {
             // Loads from Resources/Prefab/UI/ by name; a missing prefab leaves loadObj null and
             // Instantiate throws.
             GameObject loadObj = Resources.Load("Prefab/UI/" + pPrefabName) as GameObject;
-            GameObject newObj = GameObject.Instantiate(loadObj) as GameObject;
+            GameObject newObj = GameObject.Instantiate(loadObj);
             // The object is renamed to the prefab name so the dictionary key stays the same as the
             // name that OnUIDestroy later removes.
             newObj.name = pPrefabName;
