@@ -23,24 +23,24 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         switch (_operationCode)
         {
             case OperationCode.k_get_client_account_package:
-                string _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                string _account_package_string = (string)pOperationResponse.Parameters[(byte)GetClientAccountPackageResponseParam.ClientAccount];
                 ClientAccountType _account_package = JsonConvert.DeserializeObject<ClientAccountType>(_account_package_string);
                 ServerAPI.GetClientAccountPackageDone(_account_package);
 
                 break;
             case OperationCode.k_get_today_awards:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetTodayAwardsResponseParam.AwardList];
                 Dictionary<string, Awards> _awards_list = JsonConvert.DeserializeObject<Dictionary<string, Awards>>(_account_package_string);
 
                 // Today's awards replies carry two JSON payloads: the award map in parameter 0 and
                 // the refreshed account in parameter 1.
-                string _awards_account_package_string = (string)pOperationResponse.Parameters[(byte)1];
+                string _awards_account_package_string = (string)pOperationResponse.Parameters[(byte)GetTodayAwardsResponseParam.ClientAccount];
                 ClientAccountType _awards_account_package = JsonConvert.DeserializeObject<ClientAccountType>(_awards_account_package_string);
 
                 ServerAPI.GetTodayAwardsDone(_awards_list, _awards_account_package);
                 break;
             case OperationCode.k_get_skillcard_box_package:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetSkillCardBoxPackageResponseParam.SkillCardBox];
                 Dictionary<string, uint> _skillcard_box_package = JsonConvert.DeserializeObject<Dictionary<string, uint>>(_account_package_string);
                 ServerAPI.GetSkillCardBoxPackageDone(_skillcard_box_package);
                 break;
@@ -50,33 +50,33 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
                 ServerAPI.UseSkillCardDone(_skillcard_box_list);
                 break;
             case OperationCode.k_get_collectitem_box_package:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetCollectItemBoxPackageResponseParam.CollectItemBox];
                 Dictionary<string, uint> _collectitem_box_package = JsonConvert.DeserializeObject<Dictionary<string, uint>>(_account_package_string);
                 ServerAPI.GetCollectItemBoxPackageDone(_collectitem_box_package);
                 break;
             case OperationCode.k_exchange_collectitem:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)ExchangeCollectItemResponseParam.CollectItemBox];
                 Dictionary<string, uint> _collectitem_box_list = JsonConvert.DeserializeObject<Dictionary<string, uint>>(_account_package_string);
-                // The key arrives as a signed long, because Photon serializes long rather than
-                // ulong, and is reinterpreted as ulong; for example, -1 becomes
+                // The coins arrive as a signed long, because Photon serializes long rather than
+                // ulong, and are reinterpreted as ulong; for example, -1 becomes
                 // 18446744073709551615.
-                ulong _exchange_folder_key = (ulong)(long)pOperationResponse.Parameters[(byte)1];
-                ServerAPI.ExchangeCollectItemDone(_collectitem_box_list, _exchange_folder_key);
+                ulong _exchange_coin = (ulong)(long)pOperationResponse.Parameters[(byte)ExchangeCollectItemResponseParam.Coin];
+                ServerAPI.ExchangeCollectItemDone(_collectitem_box_list, _exchange_coin);
                 break;
             case OperationCode.k_get_friend_list_package:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetFriendListPackageResponseParam.FriendList];
                 // Friend, invite and recommend maps are keyed by ulong; Newtonsoft.Json parses
                 // these from the JSON object's string property names.
                 Dictionary<ulong, FriendInfo> _friend_list_package = JsonConvert.DeserializeObject<Dictionary<ulong, FriendInfo>>(_account_package_string);
                 ServerAPI.GetFriendListPackageDone(_friend_list_package);
                 break;
             case OperationCode.k_get_invite_list_package:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetInviteListPackageResponseParam.InviteList];
                 Dictionary<ulong, InviteInfo> _invite_list_package = JsonConvert.DeserializeObject<Dictionary<ulong, InviteInfo>>(_account_package_string);
                 ServerAPI.GetInviteListPackageDone(_invite_list_package);
                 break;
             case OperationCode.k_get_recommend_list_package:
-                _account_package_string = (string)pOperationResponse.Parameters[(byte)0];
+                _account_package_string = (string)pOperationResponse.Parameters[(byte)GetRecommendListPackageResponseParam.RecommendList];
                 Dictionary<ulong, RecommendInfo> _recommend_list_package = JsonConvert.DeserializeObject<Dictionary<ulong, RecommendInfo>>(_account_package_string);
                 ServerAPI.GetRecommendListPackageDone(_recommend_list_package);
                 break;
@@ -163,7 +163,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         _operationRequest.Parameters = new Dictionary<byte, object>();
         // The cast from ulong to long keeps the bits, so values above long.MaxValue are sent as
         // negative numbers, and the receiver has to cast them back.
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetClientAccountPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -172,7 +172,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_today_awards;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetTodayAwardsRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -181,7 +181,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_skillcard_box_package;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetSkillCardBoxPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -200,7 +200,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_collectitem_box_package;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetCollectItemBoxPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -209,8 +209,8 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_exchange_collectitem;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
-        _operationRequest.Parameters[(byte)1] = pExchangeKey;
+        _operationRequest.Parameters[(byte)ExchangeCollectItemRequestParam.SerialNum] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)ExchangeCollectItemRequestParam.ExchangeKey] = pExchangeKey;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -219,7 +219,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_friend_list_package;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetFriendListPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -228,7 +228,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_invite_list_package;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetInviteListPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -237,7 +237,7 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_get_recommend_list_package;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GetRecommendListPackageRequestParam.SerialNum] = (long)pSerialNum;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -258,8 +258,8 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_accepte_invite_friend_asking;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
-        _operationRequest.Parameters[(byte)1] = (long)pAcceptInviteSN;
+        _operationRequest.Parameters[(byte)AcceptInviteFriendAskingRequestParam.SerialNum] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)AcceptInviteFriendAskingRequestParam.AcceptInviteSN] = (long)pAcceptInviteSN;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -268,8 +268,8 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_deny_invite_friend_asking;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
-        _operationRequest.Parameters[(byte)1] = (long)pDenyInviteSN;
+        _operationRequest.Parameters[(byte)DenyInviteFriendAskingRequestParam.SerialNum] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)DenyInviteFriendAskingRequestParam.DenyInviteSN] = (long)pDenyInviteSN;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -278,8 +278,8 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_delete_friend;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
-        _operationRequest.Parameters[(byte)1] = (long)pFriendSN;
+        _operationRequest.Parameters[(byte)DeleteFriendRequestParam.SerialNum] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)DeleteFriendRequestParam.FriendSN] = (long)pFriendSN;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 
@@ -288,8 +288,8 @@ public class ServerPlayer : UnityEngine.MonoBehaviour
         OperationRequest _operationRequest = new OperationRequest();
         _operationRequest.OperationCode = (byte)OperationCode.k_gift_ap_to_friend;
         _operationRequest.Parameters = new Dictionary<byte, object>();
-        _operationRequest.Parameters[(byte)0] = (long)pSerialNum;
-        _operationRequest.Parameters[(byte)1] = (long)pFriendSN;
+        _operationRequest.Parameters[(byte)GiftAPToFriendRequestParam.SerialNum] = (long)pSerialNum;
+        _operationRequest.Parameters[(byte)GiftAPToFriendRequestParam.FriendSN] = (long)pFriendSN;
         Singleton<ServerConnector>.Instance.SendOperationRequest(_operationRequest);
     }
 }
